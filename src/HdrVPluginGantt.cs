@@ -135,7 +135,7 @@ namespace GanttPlugin
             KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormKeyDown);
             KeyUp += new System.Windows.Forms.KeyEventHandler(this.FormKeyUp);
 
-            Bitmap bm = new Bitmap(System.Windows.Forms.Cursors.Default.Size.Width, System.Windows.Forms.Cursors.Default.Size.Width);
+            Bitmap bm = new Bitmap(System.Windows.Forms.SystemInformation.CursorSize.Width, System.Windows.Forms.SystemInformation.CursorSize.Width);
             Rectangle rc = new Rectangle(0, 0, bm.Width, bm.Height);
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bm);
             System.Windows.Forms.Cursors.Hand.DrawStretched(g, rc);
@@ -514,7 +514,7 @@ namespace GanttPlugin
                         string FromAct = GanttD.Tasks[i].GetProperty("ind").ToString();
                         string ToAct = GanttD.Tasks[i].Dependencies[e.NewIndex].Task.GetProperty("ind").ToString();
 
-                        if (GanttD.Tasks[i].Dependencies[e.NewIndex].Tag != null)
+                        if (GanttD.Tasks[i].Dependencies[e.NewIndex].Tag == null)
                             GanttD.Tasks[i].Dependencies.RemoveAt(e.NewIndex);
 
                         AEditRelationFromAct = FromAct;

@@ -6,7 +6,6 @@ using RemObjects.Hydra;
 using System.Drawing.Printing;
 
 using KS.Gantt;
-using KS.Gantt.Print;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters;
 
