@@ -395,15 +395,6 @@ namespace KS.Gantt
 
         #region Drawing
 
-        public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
-        {
-            using (Graphics g = Graphics.FromImage(bitmap))
-            {
-                g.SetClip(targetBounds);
-                OnPaint(new PaintEventArgs(g, targetBounds));
-            }
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;

@@ -45,10 +45,43 @@ namespace GanttPlugin.Tests
             return Plugin.GetItemByID(Chart, key);
         }
 
-        // Adds a task from day `from` to day `to` after Day, with the record id "rec-" + key.
-        public string Add(string key, int from, int to, string parent = "")
+        // Adds a task from day `from` to day `to` after Day, with the record id "rec-" + key and the
+        // properties that a host gives every item (the plug-in reads them when it draws and shows hints).
+        public string Add(string key, int from, int to, string parent = "", string officer = "[без назначения]")
         {
-            return Plugin.AddTask("Task " + key, Day.AddDays(from).ToOADate(), Day.AddDays(to).ToOADate(), key, "rec-" + key, parent);
+            Plugin.AddTask("Task " + key, Day.AddDays(from).ToOADate(), Day.AddDays(to).ToOADate(), key, "rec-" + key, parent);
+            Plugin.SetItemPropertyText(key, "OfficerName", officer);
+            Plugin.SetItemPropertyText(key, "Duration_", (to - from) + " d");
+            return key;
+        }
+
+        // The host's usual table and a diagram showing Day - 1 to Day + 20.
+        public void Columns()
+        {
+            Plugin.AddColumn("Text", "Name", 7);
+            Plugin.AddColumn("StartDate", "Start", 1);
+            Plugin.AddColumn("Officer", "Officer", 4);
+            foreach (string officer in new[] { "Ivanov", "Petrov", "Sidorov", "Zimin" })
+                Plugin.AddColumnValueListItem(0, "Officer", officer, officer.Length.ToString() + officer[0]);
+            Plugin.SetDiagramStartDate(Day.AddDays(-1).ToOADate());
+            Plugin.SetDiagramEndDate(Day.AddDays(20).ToOADate());
+        }
+
+        public Bitmap Draw(Control control)
+        {
+            Bitmap bitmap = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+            return bitmap;
+        }
+
+        public static Point Middle(Rectangle r)
+        {
+            return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
+        public static MouseEventArgs Mouse(MouseButtons button, Point at, int clicks = 1, int delta = 0)
+        {
+            return new MouseEventArgs(button, clicks, at.X, at.Y, delta);
         }
 
         public static void Pump(Func<bool> until = null, int milliseconds = 2000)

@@ -96,7 +96,7 @@ namespace GanttPlugin
 			AGanttD.AllowItemAddNew=false;
 			AGanttD.AllowZoom=false;
 			
-			GanttD.MouseWheel += new MouseEventHandler(GanttD_MouseWheel);
+			AGanttD.MouseWheel += new MouseEventHandler(GanttD_MouseWheel);
 
 			GanttPrintPreviewDialog.Document.DefaultPageSettings.Landscape = true;
 			GanttPrintDialog.Document.DefaultPageSettings.Landscape = true;
