@@ -97,7 +97,7 @@ namespace GanttPlugin.Tests
         // Calls a control's own protected input or paint method, as the user's input would.
         public static void Raise(Control control, string method, EventArgs args)
         {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null)
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null)
                 .Invoke(control, new object[] { args });
         }
 

@@ -16,7 +16,7 @@ namespace GanttPlugin.Tests
                 Timer closer = new Timer { Interval = 100 };
                 closer.Tick += (sender, e) =>
                 {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != h.Form);
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                     if (box == null) return;
                     closer.Stop();
                     shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
