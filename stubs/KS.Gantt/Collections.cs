@@ -27,12 +27,6 @@ namespace KS.Gantt
             owner.ItemsChanged();
         }
 
-        protected override void SetItem(int index, T item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
-        }
-
         protected override void RemoveItem(int index)
         {
             T item = this[index];
@@ -55,15 +49,8 @@ namespace KS.Gantt
     {
         protected override void InsertItem(int index, GanttItem item)
         {
-            if (Contains(item)) return;
             base.InsertItem(index, item);
             item.selected = true;
-        }
-
-        protected override void SetItem(int index, GanttItem item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
         }
 
         protected override void RemoveItem(int index)
