@@ -9,8 +9,8 @@ namespace KS.Gantt
 
     public class ValueListItem
     {
-        public string Text { get; set; }
-        public object Value { get; set; }
+        public string Text { get; }
+        public object Value { get; }
 
         public ValueListItem(string text, object value)
         {
@@ -28,7 +28,7 @@ namespace KS.Gantt
         internal GanttDataColumnCollection Owner;
 
         public string Key { get; }
-        public string Caption { get; set; }
+        public string Caption { get; }
         public bool Visible { get; set; } = true;
         public int Width { get; set; } = 100;
         public int MinWidth { get; set; }
