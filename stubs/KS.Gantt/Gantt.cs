@@ -83,7 +83,7 @@ namespace KS.Gantt
             DefaultCalendar = new Calendar { Text = "Standard" };
             CalendarList.Add(DefaultCalendar);
             SetDefaultStyles();
-            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.Selectable, true);
+            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
         }
 
         public GanttItemCollection<TaskItem> Tasks { get; }
@@ -187,8 +187,11 @@ namespace KS.Gantt
             Groups.Clear();
         }
 
+        // A removed group's children move up to its parent and stay.
         internal void Detach(GanttItem item)
         {
+            foreach (GanttItem child in item.children.ToList())
+                child.ParentItem = item.ParentItem;
             SelectedItems.Remove(item);
             item.ParentItem = null;
             item.Owner = null;
@@ -493,7 +496,7 @@ namespace KS.Gantt
                     SelectGanttItem(item);
                     if (SelectionChanged != null) SelectionChanged(this);
                 }
-                dragItem = item;
+                dragItem = item is GroupItem ? null : item;
                 dragStart = e.Location;
                 dragResize = e.X >= item.Bounds.Right - 4;
             }
@@ -512,6 +515,7 @@ namespace KS.Gantt
         }
 
         // Dragging a bar moves the selected items by whole days; dragging its right end resizes them.
+        // A group's bar spans its children and does not drag.
         protected override void OnMouseUp(MouseEventArgs e)
         {
             GanttItem item = dragItem;
@@ -539,8 +543,8 @@ namespace KS.Gantt
 
         protected override void OnMouseWheel(MouseEventArgs e)
         {
-            base.OnMouseWheel(e);
             ScrollOffsetY += e.Delta / 120 * RowHeight;
+            base.OnMouseWheel(e);
         }
 
         #endregion

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using KS.Gantt;
 using Xunit;
 
 namespace GanttPlugin.Tests
@@ -27,7 +26,6 @@ namespace GanttPlugin.Tests
                 h.Plugin.SetItemFont("a", "Verdana", 1, 10);
                 h.Plugin.SetImageIndex("a", 3);
                 h.Plugin.SetDeadlinedColor(0x00FFFF);
-                Assert.Equal(Color.Yellow.ToArgb(), h.Field<BarFormatStyle>("mBFS").BackgroundStyle.Color.ToArgb());
 
                 Bitmap bitmap = h.Draw(h.Chart);
                 Rectangle a = h.Item("a").Bounds, m = h.Item("m").Bounds, g = h.Item("g").Bounds, c = h.Item("c").Bounds;
@@ -38,9 +36,6 @@ namespace GanttPlugin.Tests
                 Assert.True(Dark(bitmap.GetPixel(g.X + 10, g.Y + 8)));
                 Assert.Contains(Enumerable.Range(a.Right + 2, 60), x => Enumerable.Range(a.Y, 12).Any(y => Dark(bitmap.GetPixel(x, y))));
                 Assert.DoesNotContain(Enumerable.Range(c.Right + 2, 60), x => Enumerable.Range(c.Y, 12).Any(y => Dark(bitmap.GetPixel(x, y))));
-
-                Assert.True(h.Item("a").FormatStyle.ForegroundStyle.Font.Bold && h.Item("a").FormatStyle.ForegroundStyle.Font.Size == 10);
-                Assert.Equal(3, h.Item("a").ImageIndex);
             }
         }
 

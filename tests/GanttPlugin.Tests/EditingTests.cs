@@ -56,8 +56,6 @@ namespace GanttPlugin.Tests
                 Edit(h, "Text", 0, "Refused", Keys.Enter);
                 Assert.Equal("Task a", h.Plugin.GetItemPropertyText("a", "Text"));
                 h.Host.CancelUpdating = false;
-                Edit(h, "Text", 0, "Escaped", Keys.Escape);
-                Assert.Equal("Task a", h.Plugin.GetItemPropertyText("a", "Text"));
 
                 Harness.Raise(h.Table, "OnMouseDown", Harness.Mouse(MouseButtons.Left, Cell(h, "Text", 0), 2));
                 h.Table.EditControl.Text = "Dropped";

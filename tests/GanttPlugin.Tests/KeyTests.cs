@@ -28,6 +28,11 @@ namespace GanttPlugin.Tests
                 Up(h, Keys.Insert | Keys.Shift);
                 Assert.Contains("DoCreateNewAction(a)", h.Host.Calls);
                 Assert.Equal(1, h.Plugin.GetGroupsCount());
+                h.Host.Allow = false;
+                Up(h, Keys.Insert);
+                Assert.Equal(2, h.Host.Calls.FindAll(c => c.StartsWith("DoCreateNewAction")).Count);
+                Assert.Equal(4, h.Plugin.GetTasksCount() + h.Plugin.GetGroupsCount());
+                h.Host.Allow = true;
 
                 Up(h, Keys.F2);
                 Assert.Contains("DoEditValue()", h.Host.Calls);

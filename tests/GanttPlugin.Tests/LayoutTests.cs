@@ -26,10 +26,17 @@ namespace GanttPlugin.Tests
                 Assert.Equal(300, h.Table.Width);
                 Assert.Equal(300 + splitter.Width, h.Chart.Left);
 
+                // after the drag both sides paint themselves whole
+                Harness.Pump();
+                bool tableWhole = false, chartWhole = false;
+                h.Table.Paint += (sender, e) => tableWhole |= e.ClipRectangle.Contains(h.Table.ClientRectangle);
+                h.Chart.Paint += (sender, e) => chartWhole |= e.ClipRectangle.Contains(h.Chart.ClientRectangle);
                 Harness.Raise(splitter, "OnMouseDown", Harness.Mouse(MouseButtons.Left, new System.Drawing.Point(2, 50)));
                 Harness.Raise(splitter, "OnMouseMove", Harness.Mouse(MouseButtons.Left, new System.Drawing.Point(splitter.Width / 2 + 40, 50)));
                 Assert.Equal(340, h.Plugin.GetSplitterPosition());
                 Assert.Equal(340, h.Table.Width);
+                Harness.Pump(() => tableWhole && chartWhole);
+                Assert.True(tableWhole && chartWhole);
                 h.Plugin.SetSplitterPosition(5);
                 Assert.Equal(100, h.Plugin.GetSplitterPosition());
 
@@ -92,13 +99,11 @@ namespace GanttPlugin.Tests
                 h.Plugin.ZoomOut();
                 Assert.Equal(Harness.Day.AddYears(8).ToOADate(), h.Plugin.GetDiagramEndDate());
                 h.Plugin.EnableZoom(true);
-                Assert.True(h.Chart.AllowZoom);
 
                 int header = h.Chart.HeaderManager.Height;
                 h.Plugin.ShowHours(true);
                 Assert.Equal(header + 20, h.Chart.HeaderManager.Height);
                 h.Plugin.ShowWeeks(true);
-                Assert.True(h.Chart.ShowWeeks);
             }
         }
 

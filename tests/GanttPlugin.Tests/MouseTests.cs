@@ -54,6 +54,14 @@ namespace GanttPlugin.Tests
                 h.Host.Allow = false;
                 Drag(h, Harness.Middle(a), Harness.Middle(a) + new Size(3 * day, 0));
                 Assert.Equal(Harness.Day.AddDays(2).ToOADate(), h.Plugin.GetItemPropertyDateTime("a", "StartDate"));
+
+                // a group's bar spans its children: a press selects it, a drag changes nothing
+                h.Host.Allow = true;
+                h.Add("c", 1, 3, "b");
+                h.Host.Calls.Clear();
+                Drag(h, Harness.Middle(h.Item("b").Bounds), Harness.Middle(h.Item("b").Bounds) + new Size(2 * day, 0));
+                Assert.Equal("b", h.Plugin.GetSelectedItemByIndex(0));
+                Assert.DoesNotContain(h.Host.Calls, c => c.StartsWith("OnCan") || c.StartsWith("OnItemUpdated") || c.StartsWith("OnSomeItems"));
             }
         }
 
@@ -71,6 +79,13 @@ namespace GanttPlugin.Tests
                 Harness.Raise(h.Chart, "OnMouseMove", Harness.Mouse(MouseButtons.None, Harness.Middle(h.Item("a").Bounds)));
                 ToolTip tip = (ToolTip)typeof(KS.Gantt.Gantt).GetField("toolTip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Chart);
                 Assert.Equal("Task a\n" + Harness.Day.ToShortDateString() + " - " + Harness.Day.AddDays(2).ToShortDateString() + "\n2 d", tip.GetToolTip(h.Chart));
+
+                // a zoom keeps the rows where the wheel scrolled them
+                for (int i = 0; i < 20; i++)
+                    h.Add("t" + i, 0, 2);
+                Harness.Raise(h.Chart, "OnMouseWheel", Harness.Mouse(MouseButtons.None, new Point(20, 60), 0, -120));
+                h.Plugin.ZoomIn();
+                Assert.Equal(-h.Chart.RowHeight, h.Chart.ScrollOffsetY);
             }
         }
     }

@@ -52,6 +52,7 @@ namespace GanttPlugin.Tests
                 h.Plugin.DeleteItem("d");
                 Assert.False(h.Plugin.IsItemExists("d"));
 
+                h.Host.Calls.Clear();
                 h.Plugin.MoveToNewParent("b", "a");
                 Assert.Equal("a", h.Plugin.GetItemParentKey("b"));
                 Assert.Contains("OnItemUpdated(a,0,PlanedFinish)", h.Host.Calls);
@@ -63,6 +64,15 @@ namespace GanttPlugin.Tests
                 Assert.False(h.Plugin.IsItemExists("c"));
                 Assert.True(h.Plugin.IsGroupWithoutChilds("a"));
                 Assert.False(h.Plugin.IsItemExists("a"));
+
+                // a deleted group's children move up to its parent
+                h.Add("g", 0, 9);
+                h.Add("s", 1, 5, "g");
+                h.Add("e", 2, 3, "s");
+                h.Plugin.DeleteItem("s");
+                Assert.Equal("g", h.Plugin.GetItemParentKey("e"));
+                Assert.True(h.Plugin.IsItemVisible("e"));
+                Assert.Equal(h.Plugin.GetItemRowIndex("g") + 1, h.Plugin.GetItemRowIndex("e"));
             }
         }
 
@@ -98,6 +108,8 @@ namespace GanttPlugin.Tests
                 Assert.False(h.Plugin.IsItemExists("a"));
                 Assert.False(h.Plugin.IsItemExists("b"));
                 Assert.True(h.Plugin.IsItemExists("c"));
+                Assert.Equal("", h.Plugin.GetItemParentKey("c"));
+                Assert.Equal(0, h.Plugin.GetItemRowIndex("c"));
             }
         }
     }
