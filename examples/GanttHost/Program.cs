@@ -28,6 +28,7 @@ namespace GanttHost
             plugin.AddColumn("PlanedFinish", "Окончание", 1);
             plugin.AddColumn("PercentDone", "%", 5);
             plugin.AddColumn("Officer", "Ответственный", 4);
+            plugin.AddColumnValueListItem(0, "Officer", NoOfficer, "");
             List<string> officers = new List<string>();
             foreach (string line in lines)
             {

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -79,13 +80,13 @@ namespace GanttPlugin.Tests
                 Harness.Raise(h.Table, "OnMouseDown", Harness.Mouse(MouseButtons.Left, Cell(h, "Officer", 0), 2));
                 ComboBox combo = h.Field<ComboBox>("comboBox1");
                 Assert.True(combo.Visible && h.Plugin.IsTableEditing() && !h.Table.IsEditing);
-                Assert.Equal(new object[] { "Ivanov", "Petrov", "Sidorov" }, new object[] { combo.Items[0], combo.Items[1], combo.Items[2] });
-                combo.SelectedIndex = 1;
+                Assert.Equal(new object[] { "Ivanov", "Petrov", "Sidorov", "Zimin" }, combo.Items.Cast<object>());
+                combo.SelectedIndex = 3;
                 Harness.Raise(combo, "OnKeyDown", new KeyEventArgs(Keys.Return));
                 h.Table.Focus();
                 Harness.Pump();
                 Assert.False(h.Plugin.IsTableEditing());
-                Assert.Equal("6P", h.Plugin.GetItemPropertyText("a", "Officer"));
+                Assert.Equal("5Z", h.Plugin.GetItemPropertyText("a", "Officer"));
                 Assert.Contains("OnItemUpdated(a,0,Officer)", h.Host.Calls);
             }
         }

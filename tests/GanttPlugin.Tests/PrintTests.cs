@@ -43,28 +43,30 @@ namespace GanttPlugin.Tests
                 DateTime start = h.Chart.StartDate;
                 int width = h.Chart.Width;
 
-                // the user's answers: print from the preview once, then close it; OK in every print dialog; portrait in the page setup
+                // the user's answers, each dialog once while it shows: print from the preview once it has drawn its own
+                // pages, then close it; OK in every print dialog; portrait in the page setup
                 bool printedFromPreview = false;
+                int previewFrom = int.MaxValue;
+                Form answered = null;
                 Timer user = new Timer { Interval = 200 };
                 user.Tick += (sender, e) =>
                 {
                     Form top = Top();
-                    if (top is PrintPreviewDialog && pages > 0 && !printedFromPreview)
+                    if (answered != null && !answered.Visible) answered = null;
+                    if (top == null || top == answered) return;
+                    if (top is PrintPreviewDialog)
                     {
+                        if (printedFromPreview || pages <= previewFrom) return;
                         printedFromPreview = true;
                         // what the preview's Print button does on Windows; Mono's button only writes "do print here"
                         PrintPreviewDialog preview = (PrintPreviewDialog)top;
-                        preview.BeginInvoke((Action)(() => preview.Document.Print()));
+                        preview.BeginInvoke((Action)(() => { preview.Document.Print(); preview.Close(); }));
+                        return;
                     }
-                    else if (top is PrintPreviewDialog && printedFromPreview)
-                        top.Close();
-                    else if (top != null && top.Text == "Page Setup")
-                    {
+                    answered = top;
+                    if (top.Text == "Page Setup")
                         Click(top, "P&ortrait");
-                        Click(top, "OK");
-                    }
-                    else if (top != null && top.Text == "Print")
-                        Click(top, "OK");
+                    Click(top, "OK");
                 };
                 user.Start();
 
@@ -77,6 +79,7 @@ namespace GanttPlugin.Tests
                 Harness.Pump(() => Pdfs().Except(before).Any(), 30000);
                 Assert.NotEmpty(Pdfs().Except(before));
 
+                previewFrom = pages;
                 h.Plugin.PrintGanttPreview();
                 Assert.InRange(pages, 4, 10);
                 Assert.Contains("OnPrintInPreview(False)", h.Host.Calls);

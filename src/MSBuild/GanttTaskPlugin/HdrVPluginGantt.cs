@@ -432,7 +432,7 @@ namespace GanttPlugin
 							comboBox1.Visible = true;
 							if (comboBox1.Tag == null) 
 							{
-								for (j = 0; j < col.ValueList.Count-1; j++)
+								for (j = 0; j < col.ValueList.Count; j++)
 									comboBox1.Items.Add(col.ValueList[j].Text);
 								comboBox1.Tag = 1;
 							}
