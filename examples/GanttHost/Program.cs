@@ -66,6 +66,7 @@ namespace GanttHost
                 }
             }
             plugin.SetGanttMaxMinDateRange();
+            form.Shown += delegate { plugin.SetSplitterPosition(600); };
             Application.Run(form);
         }
 
@@ -98,7 +99,13 @@ namespace GanttHost
         public void OnDataGridMouseUp(int AX, int AY, int AButton, bool AHeader) { Print("OnDataGridMouseUp", AX, AY, AButton, AHeader); }
         public void OnDiagramMouseUp(int AX, int AY, int AButton) { Print("OnDiagramMouseUp", AX, AY, AButton); }
         public void OnFilterTextChanged(string AText) { Print("OnFilterTextChanged", AText); }
-        public void OnItemUpdated(string AKey, int AItemType, string AColumnKey) { Print("OnItemUpdated", AKey, AItemType, AColumnKey); }
+        public void OnItemUpdated(string AKey, int AItemType, string AColumnKey)
+        {
+            Print("OnItemUpdated", AKey, AItemType, AColumnKey);
+            if (AItemType != 0 || AColumnKey != "Officer") return;
+            plugin.SetItemPropertyText(AKey, "OfficerName", plugin.GetColumnListDataString("Officer", plugin.GetItemPropertyText(AKey, "Officer")));
+            plugin.RepaintGantt();
+        }
         public bool OnItemUpdating(string AKey, int AItemType, string AColumnKey, string ANewValue) { Print("OnItemUpdating", AKey, AItemType, AColumnKey, ANewValue); return false; }
         public bool OnCanEditItem(string AKey, int AItemType, string APropertyKey) { Print("OnCanEditItem", AKey, AItemType, APropertyKey); return true; }
         public bool OnCanMovingItems() { Print("OnCanMovingItems"); return true; }
