@@ -80,9 +80,9 @@ namespace GanttPlugin {
                         if (t.Dependencies.Count > 0)
                             foreach (TaskRelation rel in t.Dependencies)
                                 if (rel.TaskRelationType == TaskRelationTypes.StartStart)
-                                    if (rel.Task != null)
-                                        if (rel.Task.GetProperty("ind") != null)
-                                            return rel.Task.GetProperty("ind") as string;
+                                    if (rel.Task == task)
+                                        if (t.GetProperty("ind") != null)
+                                            return t.GetProperty("ind") as string;
                 }
             return "";
         }
@@ -102,9 +102,9 @@ namespace GanttPlugin {
                         if (t.Dependencies.Count > 0)
                             foreach (TaskRelation rel in t.Dependencies)
                                 if (rel.TaskRelationType == TaskRelationTypes.FinishStart)
-                                    if (rel.Task != null)
-                                        if (rel.Task.GetProperty("ind") != null)
-                                            return rel.Task.GetProperty("ind") as string;
+                                    if (rel.Task == task)
+                                        if (t.GetProperty("ind") != null)
+                                            return t.GetProperty("ind") as string;
                 }
             return "";
         }

@@ -234,6 +234,7 @@ namespace GanttPlugin {
               new Rectangle(0, 0, LHeaderBitmap.Width, LHeaderBitmap.Height), GraphicsUnit.Pixel);
         LPrintArea.Y = LPrintArea.Y + LHeaderBitmap.Height * m_PrintParams.Scale / 100;
         LPrintArea.Height = LPrintArea.Height - LHeaderBitmap.Height * m_PrintParams.Scale / 100;
+        LHeaderBitmap.Dispose();
       };
 
       LMainBitmap = GetPrintMainArea(ACurrentPageIndex, LPrintArea);
@@ -244,6 +245,7 @@ namespace GanttPlugin {
               new Rectangle(0, 0, LMainBitmap.Width, LMainBitmap.Height), GraphicsUnit.Pixel);
         m_PrintedAreaHeight = LMainBitmap.Height;
         m_PrintedAreaWidth = LMainBitmap.Width;
+        LMainBitmap.Dispose();
 
         return NextGanttPage(ACurrentPageIndex, GetPrintArea(LMarginBounds));
       } else return false;
@@ -253,9 +255,9 @@ namespace GanttPlugin {
 
       if (m_PrintParams.PrintRange) {
         do {
-          e.HasMorePages = PrintGanttPage(m_CurrentPrintPage, e, m_CurrentPrintPage == m_CurrentPrintRangePage);
+          e.HasMorePages = PrintGanttPage(m_CurrentPrintPage, e, m_CurrentPrintPage + 1 == m_CurrentPrintRangePage);
           m_CurrentPrintPage++;
-        } while (m_CurrentPrintPage <= m_CurrentPrintRangePage && e.HasMorePages);  //skip pages
+        } while (m_CurrentPrintPage < m_CurrentPrintRangePage && e.HasMorePages);  //skip pages
 
         m_CurrentPrintRangePage++;
         e.HasMorePages = e.HasMorePages && !(m_CurrentPrintRangePage > m_PrintParams.ToPage);
@@ -279,6 +281,7 @@ namespace GanttPlugin {
 
       Bitmap LBitmapGantt = new Bitmap(panelGantt.Width, panelGantt.Height);
       panelGantt.DrawToBitmap(LBitmapGantt, new Rectangle(0, 0, LBitmapGantt.Width, LBitmapGantt.Height));
+      if (pbGanttPicture.BackgroundImage != null) pbGanttPicture.BackgroundImage.Dispose();
       pbGanttPicture.BackgroundImage = LBitmapGantt;
       pbGanttPicture.Visible = true;
       pbGanttPicture.BringToFront();
@@ -551,7 +554,7 @@ namespace GanttPlugin {
         return 0; else
         if ((AEnd - AStart).TotalDays > (6) && (AEnd - AStart).TotalDays < 8)
           return 1; else
-          if (AEnd.Month - AStart.Month == 1 && (AEnd - AStart).TotalDays <= 31 && (AEnd - AStart).TotalDays > 28)
+          if ((AEnd.Year - AStart.Year) * 12 + AEnd.Month - AStart.Month == 1 && (AEnd - AStart).TotalDays <= 31 && (AEnd - AStart).TotalDays > 28)
             return 2; else
             if ((AEnd - AStart).TotalDays > (50) && (AEnd - AStart).TotalDays < 95)
               return 3; else

@@ -141,6 +141,8 @@ namespace GanttPlugin
             System.Windows.Forms.Cursors.Hand.DrawStretched(g, rc);
 
             myCursorHand = new Cursor(bm.GetHicon());
+            g.Dispose();
+            bm.Dispose();
 
         }
 
@@ -467,13 +469,13 @@ namespace GanttPlugin
                 if (Parent is GroupItem)
                 {
                     GroupItem GroupTask = (GroupItem)Parent;
-                    AGanttD.SuspendLayout();
+                    AGanttD.SuspendItemLayout();
                     GroupTask.AddChild(Task);
                     AGanttD.ResumeItemLayout();
                 }
                 else
                 {
-                    AGanttD.SuspendLayout();
+                    AGanttD.SuspendItemLayout();
                     GroupItem NewGroup = ConvertActionToGroup(AGanttD, (TaskItem)Parent);
                     NewGroup.AddChild(Task);
                     AGanttD.ResumeItemLayout();

@@ -62,7 +62,7 @@ namespace GanttPlugin
                 ColCol = AGanttDG.TaskColumns;
             else
                 ColCol = AGanttDG.ResourceColumns;
-            if (colIndex < 0 || colIndex > AGanttDG.TaskColumns.Count )
+            if (colIndex < 0 || colIndex >= ColCol.Count )
             {
                 colIndex = 0;
             }
@@ -573,7 +573,7 @@ namespace GanttPlugin
         public void SetTaskPercentDone(string AKey, double ANewPercent)
         {
             GanttItem gi = GetItemByID(GanttD, AKey);
-            GanttItem gim = GetItemByID(GanttD, AKey);
+            GanttItem gim = GetItemByID(GanttDMoney, AKey);
             if (gi != null && gim != null)
             {
                 if (gi is TaskItem && gim is TaskItem)
@@ -673,7 +673,8 @@ namespace GanttPlugin
                     Img = new Bitmap(APrintArea.Width + gntDG.TaskIndent, gnt.HeaderManager.Height);
                     gntDG.DrawToBitmap(Img, new Rectangle(0, 0, Img.Width, Img.Height));
                     Rectangle r = new Rectangle(gntDG.TaskIndent + (gntDG.ScrollOffsetX - m_XNextDGPage), 0, Img.Width - gntDG.TaskIndent - (gntDG.ScrollOffsetX - m_XNextDGPage), Img.Height);
-                    return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
+                    using (Img)
+                        return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
                 }
                 else
                 {
@@ -713,7 +714,8 @@ namespace GanttPlugin
 
                     Rectangle r = new Rectangle(0, gnt.HeaderManager.Height + (gnt.ScrollOffsetY - m_YNextDGPage), Img.Width, Img.Height - gnt.HeaderManager.Height - (gnt.ScrollOffsetY - m_YNextDGPage));
 
-                return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
+                using (Img)
+                    return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
             }
             else
             {
@@ -730,7 +732,8 @@ namespace GanttPlugin
 
                     gntDG.DrawToBitmap(Img, new Rectangle(0, 0, Img.Width, Img.Height));
                     Rectangle r = new Rectangle(gntDG.TaskIndent + (gntDG.ScrollOffsetX - m_XNextDGPage), gnt.HeaderManager.Height + a, Img.Width - gntDG.TaskIndent - (gntDG.ScrollOffsetX - m_XNextDGPage), Img.Height - gnt.HeaderManager.Height - a);
-                    return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
+                    using (Img)
+                        return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
                 }
                 else
                 {
@@ -743,7 +746,8 @@ namespace GanttPlugin
 
                     gntDG.DrawToBitmap(Img, new Rectangle(0, 0, Img.Width, Img.Height));
                     Rectangle r = new Rectangle(0, gnt.HeaderManager.Height + a, Img.Width, Img.Height - gnt.HeaderManager.Height - a);
-                    return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
+                    using (Img)
+                        return (Bitmap)Img.Clone(r, System.Drawing.Imaging.PixelFormat.Undefined);
                 }
 
             }

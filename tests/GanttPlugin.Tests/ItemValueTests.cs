@@ -25,6 +25,7 @@ namespace GanttPlugin.Tests
                 Assert.Equal("Named", h.Plugin.GetTaskPropertyTextByIndex(0, "Text"));
                 h.Plugin.SetTaskPercentDone("a", 75);
                 Assert.Equal(0.75, h.Plugin.GetTaskPercentDone("a"));
+                Assert.Equal(0.75, ((TaskItem)h.Plugin.GetItemByID(h.Field<Gantt>("GanttDMoney"), "a")).PercentDone);
 
                 h.Plugin.SetItemPropertyDateTime("a", "StartDate", Harness.Day.AddDays(1).ToOADate());
                 h.Plugin.SetItemPropertyDateTime("a", "PlanedFinish", Harness.Day.AddDays(4).ToOADate());

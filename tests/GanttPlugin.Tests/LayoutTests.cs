@@ -44,6 +44,8 @@ namespace GanttPlugin.Tests
                 Assert.False(h.Table.Visible);
                 Assert.Equal(0, h.Chart.Left);
                 Assert.Equal(panel.Width, h.Chart.Width);
+                h.Plugin.SetTableView(1);
+                Assert.True(h.Table.Visible);
 
                 h.Plugin.SetDiagramWarningMessage("Weekend!", true);
                 Label message = h.Field<Label>("lbDiagramBottomMessage");

@@ -162,8 +162,8 @@ namespace GanttPlugin.Tests
                 h.Add("a", 0, 2);
                 Params(h, true);
                 Assert.Equal(1, Pages(h, 1, 1));
-                Assert.Equal(2, Pages(h, 0, 1));
-                Assert.Equal(1, Pages(h, 0, 0));
+                Assert.Equal(2, Pages(h, 1, 2));
+                Assert.Equal(1, Pages(h, 2, 2));
             }
         }
     }

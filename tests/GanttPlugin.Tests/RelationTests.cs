@@ -30,6 +30,24 @@ namespace GanttPlugin.Tests
         }
 
         [Fact]
+        public void PrevAndNextFollowOnlyTheGivenTasksRelations()
+        {
+            using (Harness h = new Harness())
+            {
+                h.Add("a", 0, 2);
+                h.Add("b", 3, 5);
+                h.Add("c", 0, 2);
+                h.Add("d", 0, 2);
+                h.Plugin.CreateRelation("a", "b", 0);
+                h.Plugin.CreateRelation("c", "d", 2);
+                Assert.Equal("b", h.Plugin.GetTaskNext("a"));
+                Assert.Equal("", h.Plugin.GetTaskNext("c"));
+                Assert.Equal("d", h.Plugin.GetTaskPrev("c"));
+                Assert.Equal("", h.Plugin.GetTaskPrev("a"));
+            }
+        }
+
+        [Fact]
         public void RelationWaysAndTheirDeletion()
         {
             using (Harness h = new Harness())

@@ -436,7 +436,7 @@ namespace GanttPlugin
 									comboBox1.Items.Add(col.ValueList[j].Text);
 								comboBox1.Tag = 1;
 							}
-							comboBox1.SelectedIndex = 0;
+							if (comboBox1.Items.Count > 0) comboBox1.SelectedIndex = 0;
 							comboBox1.Text = e.Item.GetProperty("OfficerName").ToString();
 							comboBox1.Focus();
 							

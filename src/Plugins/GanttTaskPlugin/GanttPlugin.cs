@@ -148,9 +148,8 @@ namespace GanttPlugin
 
 		private int SD(int AVal)
 		{
-			Graphics G;
-			G = this.CreateGraphics();
-			return (int)Math.Round((double)(AVal * G.DpiX / 96));
+			using (Graphics G = this.CreateGraphics())
+				return (int)Math.Round((double)(AVal * G.DpiX / 96));
 		}
 
 		public bool IsMaxZoom()
@@ -299,6 +298,7 @@ namespace GanttPlugin
 					else
 						{
 						int I = GanttDG.Bounds.Left;
+						Cell_Rect = Rectangle.Empty;
 						for (; I < GanttDG.Bounds.Right; I += 10)
 						{
 							GanttDataColumn GC2 = GanttDG.ColumnFromPoint(I);
@@ -452,7 +452,8 @@ namespace GanttPlugin
 					string OfName = e.Item.GetProperty("OfficerName").ToString();
 					if (OfName != "[без назначения]")
 					{
-						e.Graphics.DrawString(e.Item.GetProperty("OfficerName").ToString(), new Font("Verdana", 8), new SolidBrush(Color.Black), new PointF(e.Item.Bounds.Right + AAddX, e.Item.Bounds.Y));
+						using (Font F = new Font("Verdana", 8))
+							e.Graphics.DrawString(e.Item.GetProperty("OfficerName").ToString(), F, Brushes.Black, new PointF(e.Item.Bounds.Right + AAddX, e.Item.Bounds.Y));
 					}
 					e.Item.FormatStyle.BackgroundStyle.Color = Color.Transparent;
 					e.Item.FormatStyle.BorderStyle.Color = Color.Transparent;
@@ -498,7 +499,8 @@ namespace GanttPlugin
 				string OfName = e.Item.GetProperty("OfficerName").ToString();
 				if (OfName != "[без назначения]")
 				{
-					e.Graphics.DrawString(e.Item.GetProperty("OfficerName").ToString(), new Font("Verdana", 8), new SolidBrush(Color.Black), new PointF(e.Item.Bounds.Right, e.Item.Bounds.Y));
+					using (Font F = new Font("Verdana", 8))
+						e.Graphics.DrawString(e.Item.GetProperty("OfficerName").ToString(), F, Brushes.Black, new PointF(e.Item.Bounds.Right, e.Item.Bounds.Y));
 				}
 				e.Cancel = true;
 			}

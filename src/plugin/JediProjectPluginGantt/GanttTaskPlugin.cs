@@ -131,7 +131,7 @@ namespace GanttPlugin
                 {
                     // результат меняется не для данной позиции
                     HintControl.Hide(GanttDG);
-                    if (gi != null && gic.Key == "Text")
+                    if (gi != null && gic != null && gic.Key == "Text")
                     {
                         GanttDG.Enabled = false;
                         HintControl.Show(gi.Text, GanttDG, new Point(AX, AY - 10));
@@ -311,6 +311,7 @@ namespace GanttPlugin
                         }
 
                         panelSplitter.Visible = false;
+                        GanttDG.Visible = true;
                         SetLongColumnList();
                         GanttDG.Width = panelGantt.Width - newt;
                         GanttDG.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;

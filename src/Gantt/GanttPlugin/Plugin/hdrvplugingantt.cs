@@ -369,7 +369,7 @@ namespace GanttPlugin
         TaskItem item = GanttD.Tasks[AIndex];
         if (item != null)
         {
-          if (APropertyKey.Equals("StartDate"))
+          if (APropertyKey.Equals("StartDate") || APropertyKey.Equals("StartTime"))
           {
             return item.StartDate.ToOADate();
           }
@@ -631,7 +631,10 @@ namespace GanttPlugin
         item.FormatStyle.BorderStyle.Color = ColorTranslator.FromWin32(ABorderColor);
         item.FormatStyle.BorderStyle.LineWidth = (float)ABorderWidth;
         item.FormatStyle.BackgroundStyle.GlossGradient = false;
+      }
 
+      if (item_m != null)
+      {
         item_m.FormatStyle.ForegroundStyle.Color = System.Drawing.ColorTranslator.FromWin32(ABackColor);
         item_m.FormatStyle.BackgroundStyle.Color = System.Drawing.ColorTranslator.FromWin32(ABackColor);
         item_m.FormatStyle.BorderStyle.Color = ColorTranslator.FromWin32(ABorderColor);
