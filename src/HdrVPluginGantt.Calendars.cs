@@ -287,11 +287,11 @@ namespace GanttPlugin {
         public void SetTaskCalendar(string ATaskKey, int ACalIndex) {
             if ((ACalIndex >= 0) && (ACalIndex < GanttD.CalendarList.Count) && (ACalIndex < GanttDMoney.CalendarList.Count)) {
                 GanttItem item = GetItemByID(GanttD, ATaskKey);
-                GanttItem item_1 = GetItemByID(GanttDMoney, ATaskKey);
-                if ((item != null) && (item_1 != null)) {
-                    if ((item is TaskItem) && (item_1 is TaskItem)) {
+                GanttItem item_m = GetItemByID(GanttDMoney, ATaskKey);
+                if ((item != null) && (item_m != null)) {
+                    if ((item is TaskItem) && (item_m is TaskItem)) {
                         ((TaskItem)(item)).CalendarKey = GanttD.CalendarList[ACalIndex].Key;
-                        ((TaskItem)(item_1)).CalendarKey = GanttDMoney.CalendarList[ACalIndex].Key;
+                        ((TaskItem)(item_m)).CalendarKey = GanttDMoney.CalendarList[ACalIndex].Key;
                     }
                 }
             }
@@ -299,11 +299,11 @@ namespace GanttPlugin {
 
         public void SetTaskCalendarColumnValue(string ATaskKey, string ACalendarName) {
             GanttItem item = GetItemByID(GanttD, ATaskKey);
-            GanttItem item_1 = GetItemByID(GanttDMoney, ATaskKey);
-            if ((item != null) && (item_1 != null)) {
-                if ((item is TaskItem) && (item_1 is TaskItem)) {
+            GanttItem item_m = GetItemByID(GanttDMoney, ATaskKey);
+            if ((item != null) && (item_m != null)) {
+                if ((item is TaskItem) && (item_m is TaskItem)) {
                     TaskItem task = item as TaskItem;
-                    TaskItem task_1 = item_1 as TaskItem;
+                    TaskItem task_m = item_m as TaskItem;
                     int myCalInd = -1;
                     for (int i = 0; i < GanttD.CalendarList.Count; i++)
                         if (GanttD.CalendarList[i].Text.Equals(ACalendarName, StringComparison.Ordinal)) {
@@ -312,9 +312,9 @@ namespace GanttPlugin {
                         }
                     if ((myCalInd != -1) && (myCalInd < GanttD.CalendarList.Count) && (myCalInd < GanttDMoney.CalendarList.Count)) {
                         task.CalendarKey = GanttD.CalendarList[myCalInd].Key;
-                        task_1.CalendarKey = GanttDMoney.CalendarList[myCalInd].Key;
+                        task_m.CalendarKey = GanttDMoney.CalendarList[myCalInd].Key;
                         task.SetProperty("Calendar", myCalInd.ToString());
-                        task_1.SetProperty("Calendar", myCalInd.ToString());
+                        task_m.SetProperty("Calendar", myCalInd.ToString());
                     }
                 }
             }

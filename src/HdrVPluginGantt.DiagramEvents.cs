@@ -26,17 +26,17 @@ namespace GanttPlugin
             st = AGrid.GetItemProperty(AGi, "ind");
             if (st == null) return res;
             
-            KS.Gantt.GanttItem ai1;
-            KS.Gantt.TaskItem ta1;
+            KS.Gantt.GanttItem item;
+            KS.Gantt.TaskItem task;
 
-            ai1 = GetItemByID(AGantt, st.ToString());
-            if (ai1 == null) { return res; }
+            item = GetItemByID(AGantt, st.ToString());
+            if (item == null) { return res; }
             
-            if (ai1 is KS.Gantt.TaskItem)
+            if (item is KS.Gantt.TaskItem)
             {
-                ta1 = (ai1 as KS.Gantt.TaskItem);
+                task = (item as KS.Gantt.TaskItem);
 
-                switch (ta1.Status)
+                switch (task.Status)
                 {
                     case KS.Gantt.TaskItem.TaskStates.Assigned:
                         {
@@ -72,7 +72,7 @@ namespace GanttPlugin
 
                 res += "\r\n";
 
-                switch (ta1.Priority)
+                switch (task.Priority)
                 {
                     case KS.Gantt.TaskItem.TaskPriorities.VeryHigh:
                         {
@@ -290,35 +290,35 @@ namespace GanttPlugin
                     }
                 case 1:
                     {
-                        int newt = 0;
-                        bool vis = 
+                        int newWidth = 0;
+                        bool hasScrollBar = 
                             GanttD.Tasks.Count * GanttD.RowHeight + GanttD.Groups.Count * GanttD.RowHeight
                             + GanttD.HeaderManager.Height
                             > GanttD.Height;
 
-                        if (vis == false)
+                        if (hasScrollBar == false)
                         {
-                            newt = 1;
-                            GanttD.Width = newt;
+                            newWidth = 1;
+                            GanttD.Width = newWidth;
 
-                            GanttD.Left = panelGantt.Width - newt;
+                            GanttD.Left = panelGantt.Width - newWidth;
                         }
                         else
                         {
-                            newt = 18;
-                            GanttD.Width = newt;
-                            GanttD.Left = panelGantt.Width - newt;
+                            newWidth = 18;
+                            GanttD.Width = newWidth;
+                            GanttD.Left = panelGantt.Width - newWidth;
                         }
 
                         panelSplitter.Visible = false;
                         GanttDG.Visible = true;
                         SetLongColumnList();
-                        GanttDG.Width = panelGantt.Width - newt;
+                        GanttDG.Width = panelGantt.Width - newWidth;
                         GanttDG.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
                         GanttD.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
 
-                        if (vis)
+                        if (hasScrollBar)
                         {
                             this.pnlTopScroll.Visible = true;
                             this.pnlTopScroll.BringToFront();
@@ -368,10 +368,10 @@ namespace GanttPlugin
         {
             for (int t = 0; t < GanttD.Tasks.Count; t++)
             {
-                KS.Gantt.TaskItem ti1 = GanttD.Tasks[t];
-                if (ti1.PercentDone == 1.0)
+                KS.Gantt.TaskItem task = GanttD.Tasks[t];
+                if (task.PercentDone == 1.0)
                 {
-                    ti1.Visible = AEnabled;
+                    task.Visible = AEnabled;
                 }
             }
         }
@@ -464,10 +464,10 @@ namespace GanttPlugin
 
             Pen p = new Pen(Color.Blue, 2);
 
-            string AStat = e.Item1.GetProperty("ind").ToString();
+            string AStart = e.Item1.GetProperty("ind").ToString();
             string AEnd  = e.Item2.GetProperty("ind").ToString();
 
-            int RelationType = GetRelationType(AEnd, AStat);
+            int RelationType = GetRelationType(AEnd, AStart);
             bool DbClicked = false;
             // RelationType определяет тип отношения между объектом источник зависимости и объектом ссылки
             if (RelationType == 2)
@@ -813,7 +813,7 @@ namespace GanttPlugin
                 MDbClick.X = 0;
                 MDbClick.Y = 0;
 
-                AEditRelationFromAct = AStat;
+                AEditRelationFromAct = AStart;
                 AEditRelationToAct = AEnd;
                 tmrEditRelation.Interval = 200;
                 tmrEditRelation.Enabled = true;
@@ -836,13 +836,13 @@ namespace GanttPlugin
         //=======================================
         public bool IsTableEditing()
         {
-            return (GanttDG.IsEditing || comboBox1.Visible);
+            return (GanttDG.IsEditing || cbOfficer.Visible);
         }
         public void TableEditingCancel(bool ADoSave)
         {
             GanttDG.EndEdit(ADoSave);
             DoSetOfficer = false;
-            comboBox1.Visible = false;
+            cbOfficer.Visible = false;
         }
 
         public void AddToSelected(string AActionKey)

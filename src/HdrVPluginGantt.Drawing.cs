@@ -233,8 +233,8 @@ namespace GanttPlugin
 				if (GanttDG.TaskColumns[i].Key == "Officer")
 				{
 					string S = "";
-					if ((comboBox1.SelectedIndex > 0) && (comboBox1.SelectedIndex < GanttDG.TaskColumns[i].ValueList.Count))
-						S = comboBox1.Items[comboBox1.SelectedIndex].ToString();
+					if ((cbOfficer.SelectedIndex > 0) && (cbOfficer.SelectedIndex < GanttDG.TaskColumns[i].ValueList.Count))
+						S = cbOfficer.Items[cbOfficer.SelectedIndex].ToString();
 					for (int j = 0; j < GanttDG.TaskColumns[i].ValueList.Count; j++)
 						if (S == GanttDG.TaskColumns[i].ValueList[j].Text)
 						{
@@ -252,19 +252,19 @@ namespace GanttPlugin
 			}
 		}
 
-		private void comboBox1_Leave(object sender, EventArgs e)
+		private void cbOfficer_Leave(object sender, EventArgs e)
 		{
             if (DoSetOfficer)
 			    SetSelectedOfficer();
             DoSetOfficer = true;
-			comboBox1.Visible = false;
+			cbOfficer.Visible = false;
 		}
 
-		private void comboBox1_KeyDown(object sender, KeyEventArgs e)
+		private void cbOfficer_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return && IsTableEditing())
 			{
-				comboBox1.Visible = false;
+				cbOfficer.Visible = false;
 			}
 		}
 

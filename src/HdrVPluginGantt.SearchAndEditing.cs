@@ -136,7 +136,7 @@ namespace GanttPlugin
 				}
 		}
 
-		private void textBox1_TextChanged(object sender, EventArgs e)
+		private void tbFindText_TextChanged(object sender, EventArgs e)
 		{
 			if ((m_InterfaceEvents != null) && (m_textFilterEnabled))
 			{
@@ -174,7 +174,7 @@ namespace GanttPlugin
 			if (AText == null || AText == "") return true;
 
 			string _ptxt = "";
-			string _pencstr,_pstartstr;
+			string _pendstr,_pstartstr;
 
 			if (GanttD.Width > 17) {   // не полностью скрыли
 				return ( AItem.Text.ToLower().IndexOf(AText.ToLower()) > -1 );
@@ -182,11 +182,11 @@ namespace GanttPlugin
 
 				if (AItem is TaskItem) _ptxt = ((AItem as TaskItem).PercentDone * 100).ToString();
 		
-				_pencstr = AItem.EndDate.Date.ToString().Replace(" 0:00:00", "");
+				_pendstr = AItem.EndDate.Date.ToString().Replace(" 0:00:00", "");
 				_pstartstr = AItem.StartDate.Date.ToString().Replace(" 0:00:00", "");
 		
 				return ( ( AItem.Text.ToLower().IndexOf(AText.ToLower()) > -1 ) || ( _pstartstr.ToLower().IndexOf(AText.ToLower()) > -1 )
-					|| (_pencstr.ToLower().IndexOf(AText.ToLower()) > -1) || ( AItem.GetProperty("OfficerName").ToString().ToLower().IndexOf(AText.ToLower()) > -1 )
+					|| (_pendstr.ToLower().IndexOf(AText.ToLower()) > -1) || ( AItem.GetProperty("OfficerName").ToString().ToLower().IndexOf(AText.ToLower()) > -1 )
 					|| (GetColumnListDataString("Difficult", AItem.GetProperty("Difficult").ToString()).ToLower().IndexOf(AText.ToLower()) > -1 ) || (GetColumnListDataString("Priority", AItem.GetProperty("Priority").ToString()).ToLower().IndexOf(AText.ToLower()) > -1)
 					|| (AItem.GetProperty("Profit").ToString().ToLower().IndexOf(AText.ToLower()) > -1) || (AItem.GetProperty("Duration_").ToString().ToLower().IndexOf(AText.ToLower()) > -1) 
 					|| (AItem.GetProperty("Comment").ToString().ToLower().IndexOf(AText.ToLower()) > -1) || (AItem.GetProperty("Note").ToString().ToLower().IndexOf(AText.ToLower()) > -1)
@@ -425,20 +425,20 @@ namespace GanttPlugin
 								i=i+10;
 							}
 							int j;
-							comboBox1.Left = Cell_Rect.X+1;
-							comboBox1.Top = e.Item.Bounds.Y-2;
-							comboBox1.Width = col.Width-4;
-							comboBox1.Sorted = true;
-							comboBox1.Visible = true;
-							if (comboBox1.Tag == null) 
+							cbOfficer.Left = Cell_Rect.X+1;
+							cbOfficer.Top = e.Item.Bounds.Y-2;
+							cbOfficer.Width = col.Width-4;
+							cbOfficer.Sorted = true;
+							cbOfficer.Visible = true;
+							if (cbOfficer.Tag == null) 
 							{
 								for (j = 0; j < col.ValueList.Count; j++)
-									comboBox1.Items.Add(col.ValueList[j].Text);
-								comboBox1.Tag = 1;
+									cbOfficer.Items.Add(col.ValueList[j].Text);
+								cbOfficer.Tag = 1;
 							}
-							if (comboBox1.Items.Count > 0) comboBox1.SelectedIndex = 0;
-							comboBox1.Text = e.Item.GetProperty("OfficerName").ToString();
-							comboBox1.Focus();
+							if (cbOfficer.Items.Count > 0) cbOfficer.SelectedIndex = 0;
+							cbOfficer.Text = e.Item.GetProperty("OfficerName").ToString();
+							cbOfficer.Focus();
 							
 							e.Cancel = true;
 						}
@@ -503,7 +503,7 @@ namespace GanttPlugin
 
 		private void HandleItemDateTimeChanged()
 		{
-			GanttItem _buf = null;
+			GanttItem _itemmoney = null;
 
 			for (int i=0; i<GanttD.SelectedItems.Count; i++)
 			{
@@ -511,13 +511,13 @@ namespace GanttPlugin
 				{
 					if ((m_InterfaceEvents != null) && (GanttD.SelectedItems[i].GetProperty("ind") != null))
 					{
-						_buf = GetItemByID(GanttDMoney, GanttD.SelectedItems[i].GetProperty("ind").ToString());
+						_itemmoney = GetItemByID(GanttDMoney, GanttD.SelectedItems[i].GetProperty("ind").ToString());
 
-						if (_buf != null)
+						if (_itemmoney != null)
 						{
 							BeginUpdateTasks();
-							_buf.StartDate = GanttD.SelectedItems[i].StartDate;
-							_buf.EndDate = GanttD.SelectedItems[i].EndDate;
+							_itemmoney.StartDate = GanttD.SelectedItems[i].StartDate;
+							_itemmoney.EndDate = GanttD.SelectedItems[i].EndDate;
 							EndUpdateTasks();
 						}
 

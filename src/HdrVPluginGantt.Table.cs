@@ -224,7 +224,7 @@ namespace GanttPlugin
 
         private void GanttDG_Resize(object sender, EventArgs e)
         {
-            comboBox1.Visible = false;
+            cbOfficer.Visible = false;
 
             if (m_PreviewOpened)
                 return;
@@ -629,7 +629,7 @@ namespace GanttPlugin
         }
         #endregion
         
-        private void GantPtrintPreviewDialog_Load(object sender, EventArgs e)
+        private void GanttPrintPreviewDialog_Load(object sender, EventArgs e)
         {
             
         }

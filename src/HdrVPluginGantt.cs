@@ -71,7 +71,7 @@ namespace GanttPlugin
         private System.Windows.Forms.ToolTip HintControl;
         private System.Windows.Forms.Label lbDiagramBottomMessage;
         private System.Windows.Forms.Timer tmrEditRelation;
-        private System.Windows.Forms.ComboBox comboBox1;
+        private System.Windows.Forms.ComboBox cbOfficer;
         private System.Windows.Forms.Panel pnlTopScroll;
         private System.Windows.Forms.Panel pnlCellTop;
         private System.Windows.Forms.Panel pnlCellRight;

@@ -78,7 +78,7 @@ namespace GanttPlugin.Tests
                 h.Columns();
                 h.Add("a", 0, 2, "", "Ivanov");
                 Harness.Raise(h.Table, "OnMouseDown", Harness.Mouse(MouseButtons.Left, Cell(h, "Officer", 0), 2));
-                ComboBox combo = h.Field<ComboBox>("comboBox1");
+                ComboBox combo = h.Field<ComboBox>("cbOfficer");
                 Assert.True(combo.Visible && h.Plugin.IsTableEditing() && !h.Table.IsEditing);
                 Assert.Equal(new object[] { "Ivanov", "Petrov", "Sidorov", "Zimin" }, combo.Items.Cast<object>());
                 combo.SelectedIndex = 3;
