@@ -20,8 +20,7 @@ namespace GanttPlugin
             string res = "";
             object st;
 
-            bool BreakPoint_Label_1 = AGi == null || AGc == null;
-            if (BreakPoint_Label_1) return res;
+            if (AGi == null || AGc == null) return res;
 
             st = AGrid.GetItemProperty(AGi, "ind");
             if (st == null) return res;
@@ -108,8 +107,7 @@ namespace GanttPlugin
         {
             try
             {
-                bool BreakPoint_Label_1 = IsTableEditing();
-                if (BreakPoint_Label_1) return;
+                if (IsTableEditing()) return;
 
                 int Rw = GanttDG.RowIndexFromPoint(AY);
                 KS.Gantt.GanttItem gi = GanttD.ItemByRowIndex(Rw);
@@ -124,10 +122,8 @@ namespace GanttPlugin
 
                 KS.Gantt.GanttDataColumn gic = GanttDG.ColumnFromPoint(AX);
 
-                bool BreakPoint_Label_2 =
-                (gic == null || mLastHintShowedGridColumn == gic.Position) &&
-                    AY == mLastHintShowedY;
-                if (!BreakPoint_Label_2)
+                if (!((gic == null || mLastHintShowedGridColumn == gic.Position) &&
+                    AY == mLastHintShowedY))
                 {
                     // результат меняется не для данной позиции
                     HintControl.Hide(GanttDG);
@@ -404,25 +400,21 @@ namespace GanttPlugin
         {
             Point Temp;
 
-            bool BreakPoint_Label_1 = AResult;
-            if (BreakPoint_Label_1)
+            if (AResult)
             {
 
             }
             else
             {
-                bool BreakPoint_Label_2 = MDbClick.IsEmpty;
-                if (BreakPoint_Label_2)
+                if (MDbClick.IsEmpty)
                 {
                     AResult = false;
                 }
                 else
                 {
-                    bool BreakPoint_Label_3 = AStartP.X == AEndP.X;
-                    if (BreakPoint_Label_3)
+                    if (AStartP.X == AEndP.X)
                     {
-                        bool BreakPoint_Label_4 = AStartP.Y > AEndP.Y;
-                        if (BreakPoint_Label_4)
+                        if (AStartP.Y > AEndP.Y)
                         {
                             Temp = AEndP;
                             AEndP = AStartP;
@@ -434,11 +426,9 @@ namespace GanttPlugin
                     }
                     else
                     {
-                        bool BreakPoint_Label_5 = AStartP.Y == AEndP.Y;
-                        if (BreakPoint_Label_5)
+                        if (AStartP.Y == AEndP.Y)
                         {
-                            bool BreakPoint_Label_6 = AStartP.X > AEndP.X;
-                            if (BreakPoint_Label_6)
+                            if (AStartP.X > AEndP.X)
                             {
                                 Temp = AEndP;
                                 AEndP = AStartP;
@@ -828,8 +818,7 @@ namespace GanttPlugin
             if ((gitem != null) && (gitem is TaskItem))
             {
                 ((gitem as TaskItem)).IsMilestone = AIsMileStone;
-                bool A = AIsMileStone;
-                (gitem as TaskItem).SetProperty("IsMilestone", A);
+                (gitem as TaskItem).SetProperty("IsMilestone", AIsMileStone);
             }
         }
 
@@ -871,9 +860,7 @@ namespace GanttPlugin
 
         private string GanttD_ItemTooltip(object sender, GanttItemEventArgs e)
         {
-            string st = e.Item.Text + "\n" + e.Item.StartDate.ToShortDateString() + " - " + e.Item.EndDate.ToShortDateString() + "\n" + e.Item.GetProperty("Duration_").ToString(); 
-
-            return st;
+            return e.Item.Text + "\n" + e.Item.StartDate.ToShortDateString() + " - " + e.Item.EndDate.ToShortDateString() + "\n" + e.Item.GetProperty("Duration_").ToString();
         }
 
     }

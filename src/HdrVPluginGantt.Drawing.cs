@@ -149,14 +149,13 @@ namespace GanttPlugin
 		private int SD(int AVal)
 		{
 			using (Graphics G = this.CreateGraphics())
-				return (int)Math.Round((double)(AVal * G.DpiX / 96));
+				return (int)Math.Round(AVal * G.DpiX / 96);
 		}
 
 		public bool IsMaxZoom()
 		{
 			int KoefMis = (GanttD.EndDate.Year - GanttD.StartDate.Year) * 12 + GanttD.EndDate.Month - GanttD.StartDate.Month;
 			double AZoomVal = 150;
-			Screen Scr = Screen.FromControl(this);
 			if (KoefMis > 0)
 				AZoomVal = GanttD.Width /  KoefMis;
 			return AZoomVal < SD(22);
@@ -305,7 +304,7 @@ namespace GanttPlugin
 							if (GC2 != null && GC2.Key == GC.Key)
 							{
 								Cell_Rect = GanttDG.CellBoundsFromPoint(I, GI.Bounds.Y);
-								break; ;
+								break;
 							}
 						}
 						if (Cell_Rect.Right < GanttDG.Bounds.X + 13)
@@ -470,8 +469,7 @@ namespace GanttPlugin
 				R.X += 5;
 				R.Width -= 5;
 				R.Height = 2;
-				double XX = (R.Right - R.X) / 2;
-				int X = (int)Math.Round(XX);
+				int X = (R.Right - R.X) / 2;
 				Point P1 = new Point(R.X, R.Y);
 				Point P2 = new Point(R.X + X - 5, R.Y);
 				mBFS.BorderStyle.DrawLine(e.Graphics, P1, P2);

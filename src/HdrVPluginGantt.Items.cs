@@ -29,14 +29,14 @@ namespace GanttPlugin
 
         if (s == "EndDate") s = "PlanedFinish";
 
-        if (((GanttItem)e.Item).GetProperty("ind") != null)
+        if (e.Item.GetProperty("ind") != null)
         {
           // Synchronisation mit dem MoneyDiagramm
-          SynchronizeMoneyDiagram(((GanttItem)e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), s);
+          SynchronizeMoneyDiagram(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), s);
 
-          m_InterfaceEvents.OnItemUpdated(((GanttItem)e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), s);
+          m_InterfaceEvents.OnItemUpdated(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), s);
           // wenn aufgaben startdatum verschoben dann plantermin addieren
-          if (s == "StartDate" || s == "StartTime") m_InterfaceEvents.OnItemUpdated(((GanttItem)e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), "PlanedFinish");
+          if (s == "StartDate" || s == "StartTime") m_InterfaceEvents.OnItemUpdated(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), "PlanedFinish");
         }
       }
     }
@@ -117,11 +117,9 @@ namespace GanttPlugin
 
       if (item != null && APropertyKey != null && item_m != null)
       {
-        bool b = AValue;
-
-        item.SetProperty(APropertyKey, b);
+        item.SetProperty(APropertyKey, AValue);
         // auch im Geld diagramm setzen
-        item_m.SetProperty(APropertyKey, b);
+        item_m.SetProperty(APropertyKey, AValue);
       }
     }
 
@@ -241,7 +239,6 @@ namespace GanttPlugin
       double d0 = 0;
       double d1 = 0;
       double maxd;
-      DateTime end;
 
       if (AItem.GetProperty("PlanedFinish") != null) d0 = ((DateTime)AItem.GetProperty("PlanedFinish")).ToOADate();
       if (AItem.GetProperty("FactEndTime") != null) d1 = ((DateTime)AItem.GetProperty("FactEndTime")).ToOADate();
@@ -249,8 +246,7 @@ namespace GanttPlugin
       maxd = Math.Max(d0, d1);
       if (maxd == 0) maxd = DateTime.Now.ToOADate();
 
-      end = DateTime.FromOADate(maxd);
-      return end;
+      return DateTime.FromOADate(maxd);
     }
 
     public void SetItemPropertyDateTime(string AKey, string APropertyKey, double ADate)
@@ -629,7 +625,7 @@ namespace GanttPlugin
         item.FormatStyle.ForegroundStyle.Color = System.Drawing.ColorTranslator.FromWin32(ABackColor);
         item.FormatStyle.BackgroundStyle.Color = System.Drawing.ColorTranslator.FromWin32(ABackColor);
         item.FormatStyle.BorderStyle.Color = ColorTranslator.FromWin32(ABorderColor);
-        item.FormatStyle.BorderStyle.LineWidth = (float)ABorderWidth;
+        item.FormatStyle.BorderStyle.LineWidth = ABorderWidth;
         item.FormatStyle.BackgroundStyle.GlossGradient = false;
       }
 
@@ -638,7 +634,7 @@ namespace GanttPlugin
         item_m.FormatStyle.ForegroundStyle.Color = System.Drawing.ColorTranslator.FromWin32(ABackColor);
         item_m.FormatStyle.BackgroundStyle.Color = System.Drawing.ColorTranslator.FromWin32(ABackColor);
         item_m.FormatStyle.BorderStyle.Color = ColorTranslator.FromWin32(ABorderColor);
-        item_m.FormatStyle.BorderStyle.LineWidth = (float)ABorderWidth;
+        item_m.FormatStyle.BorderStyle.LineWidth = ABorderWidth;
         item_m.FormatStyle.BackgroundStyle.GlossGradient = false;
       }
     }
@@ -650,8 +646,8 @@ namespace GanttPlugin
 
       if (item != null && item_m != null)
       {
-        item.FormatStyle.ForegroundStyle.Font = new System.Drawing.Font(AFontName, (float)AFontSize, ((System.Drawing.FontStyle)(AFontStyle)), System.Drawing.GraphicsUnit.Point, ((byte)(0xcc)));
-        item_m.FormatStyle.ForegroundStyle.Font = new System.Drawing.Font(AFontName, (float)AFontSize, ((System.Drawing.FontStyle)(AFontStyle)), System.Drawing.GraphicsUnit.Point, ((byte)(0xcc)));
+        item.FormatStyle.ForegroundStyle.Font = new System.Drawing.Font(AFontName, AFontSize, ((System.Drawing.FontStyle)(AFontStyle)), System.Drawing.GraphicsUnit.Point, ((byte)(0xcc)));
+        item_m.FormatStyle.ForegroundStyle.Font = new System.Drawing.Font(AFontName, AFontSize, ((System.Drawing.FontStyle)(AFontStyle)), System.Drawing.GraphicsUnit.Point, ((byte)(0xcc)));
       }
     }
 

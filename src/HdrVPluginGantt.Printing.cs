@@ -12,10 +12,7 @@ namespace GanttPlugin {
     private void PrepareDiagram(int ACurrentPageIndex, Rectangle APrintArea) {
       Gantt GD;
       GanttDataGrid GDG;
-      int LScrollOffsetX;
       DateTime LNewStartDate, LNewEndDate;
-      double LTmp;
-      DateTime LNextEndDate;
 
       if (GanttDMoney.Visible) {
         GD = GanttDMoney;
@@ -26,8 +23,6 @@ namespace GanttPlugin {
       }
 
       if (ACurrentPageIndex == 0) {
-        LScrollOffsetX = GDG.ScrollOffsetX;
-
         m_DGPrinting = false;
         GD.Width = APrintArea.Width;
         GDG.Width = APrintArea.Width + GDG.TaskIndent;
@@ -51,8 +46,6 @@ namespace GanttPlugin {
              GD.StartDate = LNewStartDate;
              LNewEndDate = new DateTime(m_PrintParams.EndDateRange.Year, m_PrintParams.EndDateRange.Month, m_PrintParams.EndDateRange.Day);
              GD.EndDate = LNewEndDate;
-             LTmp = (double)GD.Width / (GD.Width - 100);
-             LNextEndDate = DateTime.FromOADate(LNewStartDate.ToOADate() + (LNewEndDate.ToOADate() - LNewStartDate.ToOADate()) * LTmp);
              m_OnePage = false;
            };
         } else {
@@ -297,8 +290,7 @@ namespace GanttPlugin {
     }
 
     private void RestoreCoordBeforePrint() {
-      EventArgs LE = new EventArgs();
-      panelSplitter_LocationChanged(this, LE);
+      panelSplitter_LocationChanged(this, new EventArgs());
 
       Gantt GD;
       GanttDataGrid GDG;
@@ -379,20 +371,14 @@ namespace GanttPlugin {
     }
 
     public void GetGanttDateRange(out double AStartDate, out double AEndDate) {
-      DateTime LDate;
-
       if (GanttDMoney.Visible) {
-        LDate = GanttDMoney.StartDate;
-        AStartDate = LDate.ToOADate();
-        LDate = GanttDMoney.EndDate;
-        AEndDate = LDate.ToOADate();
+        AStartDate = GanttDMoney.StartDate.ToOADate();
+        AEndDate = GanttDMoney.EndDate.ToOADate();
         return;
       };
 
-      LDate = GanttD.StartDate;
-      AStartDate = LDate.ToOADate();
-      LDate = GanttD.EndDate;
-      AEndDate = LDate.ToOADate();
+      AStartDate = GanttD.StartDate.ToOADate();
+      AEndDate = GanttD.EndDate.ToOADate();
     }
 
     public void SetGanttMaxMinDateRange() {

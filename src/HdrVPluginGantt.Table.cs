@@ -525,11 +525,6 @@ namespace GanttPlugin
         {}
         public void PrintGanttPreview()
         {
-            Gantt gnt = null;
-            if (GanttDMoney.Visible)
-                gnt = GanttDMoney;
-            else
-                gnt = GanttD;
             m_FirstPrint = true;
             m_PreviewOpened = true;
             printGanttDocument.PrinterSettings.PrintRange = System.Drawing.Printing.PrintRange.AllPages;

@@ -443,7 +443,7 @@ namespace GanttPlugin
             if (IsTableEditing())
                 TableEditingCancel(true);
 
-            GanttItem Parent = (GanttItem)GetItemByID(AGanttD, AParentTaskKey);
+            GanttItem Parent = GetItemByID(AGanttD, AParentTaskKey);
             TaskItem Task = new TaskItem();
             
 
