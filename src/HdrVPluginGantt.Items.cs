@@ -18,7 +18,7 @@ namespace GanttPlugin
       if (m_InterfaceEvents != null && e.Item != null)
       {
         s = "";
-        if (GanttD.ViewMode == default(KS.Gantt.Gantt.ViewModes))
+        if (GanttD.ViewMode == Gantt.ViewModes.Task)
         {
           s = m_EditColumn;
         }
